@@ -36,6 +36,7 @@ public class BlockConnector : MonoBehaviour
     void ConnectToNearbyBlocks()
     {
         if (isFixed) return;
+        isFixed = true;
 
         Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position, glueCheckRadius, blockLayer);
         foreach (Collider2D col in colliders)
@@ -46,8 +47,6 @@ public class BlockConnector : MonoBehaviour
                 AttachToBlock(neighbor);
             }
         }
-
-        isFixed = true;
     }
 
     /// <summary>
