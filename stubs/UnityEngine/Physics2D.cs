@@ -106,11 +106,12 @@ namespace UnityEngine
 
         static void Send(Collider2D self, Collider2D other, string message)
         {
+            if (!self)
+                return;
             Rigidbody2D own = self.GetComponent<Rigidbody2D>();
             Vector2 theirs = other.GetComponent<Rigidbody2D>()?.velocity ?? Vector2.zero;
             var collision = new Collision2D { gameObject = other.gameObject, otherRigidbody = own, relativeVelocity = theirs - (own?.velocity ?? Vector2.zero) };
-            if (self)
-                Host.SendMessage(self.gameObject, message, collision);
+            Host.SendMessage(self.gameObject, message, collision);
         }
     }
 
