@@ -259,6 +259,9 @@ public class JobTests
         Assert.Equal(10f, camera.orthographicSize);
         Run("mouse 0 0", "hold Mouse1", "step 1", "mouse 800 600", "step 1");
         AssertAt(camera.gameObject, -10 + 10 * 4 / 3f, 0);
+        camera.GetComponent<CameraController>().maxZoom = 20;
+        Run("release Mouse1", "scroll -100");
+        AssertAt(camera.gameObject, 5, 5);
     }
 
     [Fact]

@@ -67,8 +67,8 @@ public class CameraController : MonoBehaviour
         float camHeight = cam.orthographicSize;
         float camWidth = cam.orthographicSize * cam.aspect;
 
-        float clampedX = Mathf.Clamp(transform.position.x, minX + camWidth, maxX - camWidth);
-        float clampedY = Mathf.Clamp(transform.position.y, minY + camHeight, maxY - camHeight);
+        float clampedX = camWidth * 2 > maxX - minX ? (minX + maxX) / 2 : Mathf.Clamp(transform.position.x, minX + camWidth, maxX - camWidth);
+        float clampedY = camHeight * 2 > maxY - minY ? (minY + maxY) / 2 : Mathf.Clamp(transform.position.y, minY + camHeight, maxY - camHeight);
 
         transform.position = new Vector3(clampedX, clampedY, transform.position.z);
     }

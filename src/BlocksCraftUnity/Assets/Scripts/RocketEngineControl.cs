@@ -57,7 +57,7 @@ public class RocketEngineControl : MonoBehaviour
 
         // Поворот
         float rotationInput = Input.GetAxis("Horizontal");
-        rb.AddTorque(-rotationInput * rotationSpeed * Time.fixedDeltaTime);
+        rb.AddTorque(-rotationInput * rotationSpeed * Time.deltaTime);
     }
 
     /// <summary>
