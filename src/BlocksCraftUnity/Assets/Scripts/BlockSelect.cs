@@ -20,7 +20,7 @@ public class BlockSelect : MonoBehaviour
     {
         for (int i = 0; i < blockPrefabs.Length; i++)
         {
-            if (Input.GetKeyDown((KeyCode)(49 + i)))
+            if (Input.GetKeyDown(KeyCode.Alpha1 + i))
             {
                 SelectBlockType(i);
             }

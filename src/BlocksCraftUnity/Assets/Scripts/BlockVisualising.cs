@@ -26,7 +26,7 @@ public class BlockVisualising : MonoBehaviour
         // Change block type on key press (keys 1, 2, 3, etc.)
         for (int i = 0; i < blockPrefabs.Length; i++)
         {
-            if (Input.GetKeyDown((KeyCode)(49 + i))) // 49 is ASCII for '1', 50 for '2', etc.
+            if (Input.GetKeyDown(KeyCode.Alpha1 + i))
             {
                 SelectBlockType(i);
                 CreateBlock();
