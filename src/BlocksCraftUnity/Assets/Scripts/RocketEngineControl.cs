@@ -66,7 +66,7 @@ public class RocketEngineControl : MonoBehaviour
     void ApplyPhysics()
     {
         // Направление тяги
-        Vector2 thrustDirection = (Vector2)transform.up;
+        Vector2 thrustDirection = transform.up;
 
         // Сила тяги
         rb.AddForce(thrustDirection * maxThrust * currentThrottle);

@@ -45,7 +45,7 @@ public class detonation : MonoBehaviour
             Rigidbody2D rb = hit.GetComponent<Rigidbody2D>();
             if (rb != null)
             {
-                Vector2 direction = (Vector2)(hit.transform.position - transform.position).normalized;
+                Vector2 direction = (hit.transform.position - transform.position).normalized;
                 rb.AddForce(direction * explosionForce);
             }
         }
