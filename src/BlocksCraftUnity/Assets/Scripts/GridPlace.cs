@@ -33,8 +33,7 @@ public class GridPlace : MonoBehaviour
     {
         Vector3 mousePosition = Input.mousePosition;
         mousePosition.z = Camera.main.nearClipPlane; // Чтобы мышь оставалась на той же плоскости
-        Vector3 worldPosition = Camera.main.ScreenToWorldPoint(mousePosition);
-        return worldPosition;
+        return Camera.main.ScreenToWorldPoint(mousePosition);
     }
 
     // Метод для привязки позиции курсора к сетке с учетом смещения
@@ -63,7 +62,7 @@ public class GridPlace : MonoBehaviour
     // Метод для размещения блока в нужной позиции
     private void PlaceBlock(Vector3 position)
     {
-        GameObject block = Instantiate(blockPrefab, position, Quaternion.identity);
+        Instantiate(blockPrefab, position, Quaternion.identity);
     }
 
     // Отображение линий сетки для наглядности
