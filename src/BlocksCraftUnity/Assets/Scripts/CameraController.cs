@@ -54,8 +54,8 @@ public class CameraController : MonoBehaviour
         }
         else if (Input.GetMouseButton(1))
         {
-            Vector3 delta = cam.ScreenToWorldPoint(Input.mousePosition);
-            Vector3 move = lastMousePosition - delta;
+            Vector3 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 move = lastMousePosition - mousePos;
             transform.position += move;
             lastMousePosition = cam.ScreenToWorldPoint(Input.mousePosition);
             ClampCameraPosition();
